@@ -1,0 +1,27 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class Seesaw : MonoBehaviour
+{
+    private Vector3 oldR;
+    private Transform gameO;
+    private Rigidbody rig;
+    void Start()
+    {
+        gameO = this.gameObject.transform.Find("Normal");
+        rig = this.gameO.gameObject.GetComponent<Rigidbody>();
+
+        oldR = this.gameObject.transform.Find("Normal").localEulerAngles;
+        oldR = new Vector3(oldR.x, oldR.y, oldR.z);
+    }
+
+    public void revive()
+    {
+        // Rotation is frozen while the angles are reset so physics does not turn it during the
+        // write, then released so the seesaw tips again.
+        rig.freezeRotation = true;
+        gameO.localEulerAngles = new Vector3(oldR.x, oldR.y, oldR.z);
+        rig.freezeRotation = false;
+    }
+
+}

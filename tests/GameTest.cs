@@ -1,0 +1,71 @@
+using System;
+using System.IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+// The scripts keep static state, so the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts the game as the host does, with a fresh save folder, and fails the test when a script
+/// threw.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+    protected readonly StringWriter log = new StringWriter();
+
+    protected GameTest()
+    {
+        Application.persistentDataPath = Directory.CreateTempSubdirectory("game").FullName;
+        Console.SetOut(log);
+        Time.timeScale = 1;
+        Time.fixedDeltaTime = 0.02f;
+        Engine.exceptions = 0;
+        Scenes.register();
+        start();
+    }
+
+    public void Dispose()
+    {
+        Assert.Equal(0, Engine.exceptions);
+    }
+
+    protected static void start()
+    {
+        SceneManager.LoadScene("LogoScene");
+        wait(2);
+    }
+
+    protected static void wait(float seconds)
+    {
+        for (int i = 0; i < Math.Round(seconds / Engine.FRAME); i++)
+        {
+            Engine.frame();
+        }
+    }
+
+    protected static void click(string name, int n = 1)
+    {
+        Button button = Engine.all<Button>().FindAll(b => b.name == name)[n - 1];
+        Assert.True(button.interactable);
+        button.onClick.Invoke();
+    }
+
+    protected static bool shown(string name)
+    {
+        return Engine.all<Transform>().Exists(t => t.name == name);
+    }
+
+    // How many times the log holds the text.
+    protected int count(string s)
+    {
+        return System.Text.RegularExpressions.Regex.Matches(log.ToString(), System.Text.RegularExpressions.Regex.Escape(s)).Count;
+    }
+
+    protected static string text(string name)
+    {
+        return Engine.all<Text>().Find(t => t.name == name).text;
+    }
+}

@@ -30,7 +30,7 @@ public static class Scenes
         ui<SysTips>("Tips", "txt_info", s => animator(s.gameObject, "Tips_1"), "gameui/Tips");
         foreach (RoleData role in table<RoleDataList>("RoleData").ROW)
         {
-            Engine.prefab(model, role.anim);
+            Engine.prefab(() => model(System.IO.Path.GetFileName(role.anim)), role.anim);
             Engine.prefab(particles, role.particle);
             Engine.prefab(() => new GameObject("trail"), role.trail);
         }
@@ -160,9 +160,9 @@ public static class Scenes
         }, path);
     }
 
-    private static GameObject model()
+    private static GameObject model(string name)
     {
-        GameObject go = new GameObject("model");
+        GameObject go = new GameObject(name);
         animator(go, "idle", RoleAnim.RUN, RoleAnim.JUMP, RoleAnim.AIRHIKE, RoleAnim.DOWN, RoleAnim.DIE).addState(RoleAnim.GROUND, 0.01f);
         go.AddComponent<RoleAnim>();
         return go;
@@ -188,7 +188,7 @@ public static class Scenes
         GameObject map = new GameObject(name);
         GameObject block = child(map, "Block");
         box(child(block, "Block1", 30, 0.5f), 1, 1, 1);
-        box(child(block, "Block2", 90, 0.5f), 1, 1, 1);
+        box(child(block, "Block2", 95, 0.5f), 1, 1, 1);
         GameObject point = child(block, "BlockPoint", 85, 1, 3);
         box(point, 1, 1, 1);
         GameObject points = child(point, "point");
@@ -205,15 +205,15 @@ public static class Scenes
         child(ball, "start", -25);
 
         GameObject normal = child(map, "Normal");
-        box(child(normal, "Normal1", 25, -2), 60, 4, 4);
-        box(child(normal, "Normal2", 99.5f, -2), 81, 4, 4);
+        box(child(normal, "Normal1", 27.5f, -2), 65, 4, 4);
+        box(child(normal, "Normal2", 102, -2), 76, 4, 4);
         GameObject plank = child(child(normal, "Seesaw1", 95, 1, 3), "Normal");
         plank.AddComponent<Rigidbody>().useGravity = false;
         box(plank, 4, 0.2f, 1);
 
         GameObject relive = child(map, "Relivepos");
         child(relive, "cp1", 0, 0.5f);
-        child(relive, "cp2", 65, 0.5f);
+        child(relive, "cp2", 70, 0.5f);
         GameObject coin = child(map, "Coin1", 10, 0.5f);
         box(coin, 1, 1, 1).isTrigger = true;
         animator(coin, "idle", RoleManager.ANIM_GAT);

@@ -46,6 +46,55 @@ public abstract class GameTest : IDisposable
         }
     }
 
+    // Frames until done holds.
+    protected static void until(Func<bool> done)
+    {
+        for (int i = 0; i < 6000 && !done(); i++)
+        {
+            Engine.frame();
+        }
+        Assert.True(done());
+    }
+
+    // From the main menu through the novice guide and the guide box until the role runs.
+    protected static void play()
+    {
+        click("btn_start");
+        wait(2.2f);
+        click("btn_next");
+        wait(1.2f);
+        click("btn_next");
+        until(() => GameScene.Instance.startGo);
+    }
+
+    protected static void tap()
+    {
+        Engine.press();
+        wait(0.1f);
+        Engine.release();
+        Engine.frame();
+    }
+
+    // Jumps the hint's block and the gap, then runs into the block of the second section.
+    protected static void reachBlock2()
+    {
+        until(() => role.position.x >= 20.5f);
+        tap();
+        until(() => role.position.x >= 56);
+        tap();
+        until(() => shown("FailBox(Clone)"));
+    }
+
+    protected static Transform role
+    {
+        get { return RoleManager.Instance.transform; }
+    }
+
+    protected static string anim
+    {
+        get { return RoleManager.Instance.roledata.transform.GetChild(0).GetComponent<RoleAnim>().playName; }
+    }
+
     protected static void click(string name, int n = 1)
     {
         Button button = Engine.all<Button>().FindAll(b => b.name == name)[n - 1];

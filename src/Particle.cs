@@ -26,6 +26,7 @@ public class Particle : MonoBehaviour {
         playName = _name;
         gameObject.SetActive(true);
         playT = gameObject.transform.Find(_name);
+        playT.gameObject.SetActive(true);
         playPa = playT.GetComponent<ParticleSystem>();
         playPa.Play();
     }

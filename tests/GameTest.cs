@@ -29,7 +29,7 @@ public abstract class GameTest : IDisposable
 
     public void Dispose()
     {
-        Assert.Equal(0, Engine.exceptions);
+        Assert.True(Engine.exceptions == 0, log.ToString());
     }
 
     protected static void start()
@@ -46,12 +46,13 @@ public abstract class GameTest : IDisposable
         }
     }
 
-    // Frames until done holds.
-    protected static void until(Func<bool> done)
+    // Frames until done holds; each is called every frame.
+    protected static void until(Func<bool> done, Action each = null)
     {
         for (int i = 0; i < 6000 && !done(); i++)
         {
             Engine.frame();
+            each?.Invoke();
         }
         Assert.True(done());
     }
@@ -59,10 +60,7 @@ public abstract class GameTest : IDisposable
     // From the main menu through the novice guide and the guide box until the role runs.
     protected static void play()
     {
-        click("btn_start");
-        wait(2.2f);
-        click("btn_next");
-        wait(1.2f);
+        enterGame();
         click("btn_next");
         until(() => GameScene.Instance.startGo);
     }
@@ -76,13 +74,27 @@ public abstract class GameTest : IDisposable
     }
 
     // Jumps the hint's block and the gap, then runs into the block of the second section.
-    protected static void reachBlock2()
+    protected static void reachBlock2(Action each = null)
     {
-        until(() => role.position.x >= 20.5f);
+        until(() => role.position.x >= 20.5f, each);
         tap();
-        until(() => role.position.x >= 56);
+        until(() => role.position.x >= 56, each);
         tap();
-        until(() => shown("FailBox(Clone)"));
+        until(() => shown("FailBox(Clone)"), each);
+    }
+
+    // Through the novice guide into GameScene, with the guide box open.
+    protected static void enterGame()
+    {
+        click("btn_start");
+        wait(2.2f);
+        click("btn_next");
+        wait(1.2f);
+    }
+
+    protected static Transform find(string name)
+    {
+        return Engine.all<Transform>().Find(t => t.name == name);
     }
 
     protected static Transform role

@@ -187,8 +187,8 @@ public static class Scenes
     {
         GameObject map = new GameObject(name);
         GameObject block = child(map, "Block");
-        box(child(block, "Block1", 30, 0.5f), 1, 1, 1);
-        box(child(block, "Block2", 95, 0.5f), 1, 1, 1);
+        box(child(block, "Block1", 30, 0.25f), 1, 0.5f, 1);
+        box(child(block, "Block2", 95, 0.25f), 1, 0.5f, 1);
         GameObject point = child(block, "BlockPoint", 85, 1, 3);
         box(point, 1, 1, 1);
         GameObject points = child(point, "point");

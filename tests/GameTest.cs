@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -107,22 +108,23 @@ public abstract class GameTest : IDisposable
         get { return RoleManager.Instance.roledata.transform.GetChild(0).GetComponent<RoleAnim>().playName; }
     }
 
-    protected static void click(string name, int n = 1)
+    // The first shown button of that name.
+    protected static void click(string name)
     {
-        Button button = Engine.all<Button>().FindAll(b => b.name == name)[n - 1];
+        Button button = Engine.all<Button>().Find(b => b.name == name);
         Assert.True(button.interactable);
         button.onClick.Invoke();
     }
 
     protected static bool shown(string name)
     {
-        return Engine.all<Transform>().Exists(t => t.name == name);
+        return find(name) != null;
     }
 
     // How many times the log holds the text.
     protected int count(string s)
     {
-        return System.Text.RegularExpressions.Regex.Matches(log.ToString(), System.Text.RegularExpressions.Regex.Escape(s)).Count;
+        return Regex.Matches(log.ToString(), Regex.Escape(s)).Count;
     }
 
     protected static string text(string name)

@@ -1,4 +1,3 @@
-using comm;
 using UnityEngine;
 using Xunit;
 

@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace Shell
 {
-    public enum AdPosition { Top, Bottom }
+    public enum AdPosition { Bottom }
 
     public class VideoAd
     {

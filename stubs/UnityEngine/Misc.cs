@@ -127,10 +127,6 @@ namespace UnityEngine
             {
                 return new TextAsset { name = name, text = File.ReadAllText(file + ".json") };
             }
-            if (File.Exists(file + ".txt"))
-            {
-                return new TextAsset { name = name, text = File.ReadAllText(file + ".txt") };
-            }
             if (File.Exists(file + ".wav"))
             {
                 return new AudioClip { name = name };

@@ -39,7 +39,9 @@ public class PlayTests : GameTest
         List<string> seen = new List<string>();
         until(() => anim == "running", () => seen.Add(anim));
         Assert.Equal("ground", seen[seen.Count - 2]);
-        Assert.InRange(role.position.y, 0, 0.5f);
+        Assert.Equal(0.5f, role.position.y, 2);
+        wait(0.5f);
+        Assert.Equal(0.5f, role.position.y, 2);
         Assert.InRange(find("CloudCam").position.x - role.position.x, cloud - 0.5f, cloud + 0.5f);
         Assert.InRange(Camera.main.transform.position.x, role.position.x - 15, role.position.x);
 
@@ -90,6 +92,15 @@ public class PlayTests : GameTest
         float y = role.position.y;
         wait(0.1f);
         Assert.True(role.position.y < y);
+
+        // It stops at the gap's far wall until a tap lifts it out.
+        until(() => role.position.x >= 63.5f);
+        wait(0.5f);
+        Assert.Equal(63.5f, role.position.x, 2);
+        tap();
+        until(() => anim == "running");
+        Assert.True(role.position.x > 64);
+        Assert.Equal(0.5f, role.position.y, 2);
     }
 
     [Fact]
@@ -147,8 +158,6 @@ public class PlayTests : GameTest
     public void slopeSensorTakesControlWhileTheFeetAreInside()
     {
         enterGame();
-        role.position = new Vector3(0, 10, 0);
-        wait(0.1f);
         RoleManager player = RoleManager.Instance;
         Transform slope = new GameObject("Normal_slope").transform;
         slope.gameObject.AddComponent<BoxCollider>().size = new Vector3(4, 2, 4);
@@ -157,34 +166,33 @@ public class PlayTests : GameTest
         // role stops.
         slope.localEulerAngles = new Vector3(0, 0, 30);
         body.velocity = new Vector3(5, 0, 0);
-        place(slope, 0.25f, -0.433f);
+        place(slope, 0.25f, -0.433f, "OnTriggerEnter");
         Assert.False(player.Controlled);
         Assert.Equal(0, body.velocity.x);
-        place(slope, 0.25f, -1.433f);
+        place(slope, 0.25f, -1.433f, "OnTriggerStay");
         Assert.True(player.Controlled);
 
         // Downhill: the upper corner; above the surface control goes.
-        place(slope, 0, 50);
         slope.localEulerAngles = new Vector3(0, 0, -30);
-        place(slope, 0.25f, -0.567f);
+        place(slope, 0.25f, -0.567f, "OnTriggerStay");
         Assert.False(player.Controlled);
-        place(slope, 0.25f, 0.433f);
+        place(slope, 0.25f, 0.433f, "OnTriggerStay");
         Assert.True(player.Controlled);
 
         // Flat: the feet past its edge take control, and leaving it gives control back.
-        place(slope, 0, 50);
         slope.localEulerAngles = Vector3.zero;
-        place(slope, 2.05f, -0.5f);
+        place(slope, 2.05f, -0.5f, "OnTriggerStay");
         Assert.False(player.Controlled);
-        place(slope, 0, 50);
+        place(slope, 0, 50, "OnTriggerExit");
         Assert.True(player.Controlled);
     }
 
-    // Puts the slope's centre at an offset from the role and runs a few physics steps.
-    private static void place(Transform slope, float x, float y)
+    // Puts the slope's centre at an offset from the role and sends the Sensor's own message; the
+    // stand-in's physics can't tilt a box.
+    private static void place(Transform slope, float x, float y, string message)
     {
         slope.position = role.position + new Vector3(x, y, 0);
-        wait(0.05f);
+        typeof(Sensor).GetMethod(message, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(role.Find("Sensor").GetComponent<Sensor>(), new object[] { slope.GetComponent<Collider>() });
     }
 
     [Fact]

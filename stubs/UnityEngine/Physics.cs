@@ -1,5 +1,5 @@
 // Stand-in for Unity's physics (plain own code): bodies move by their velocity, colliders are
-// axis-aligned boxes, and there is no contact response; only the messages of touching are sent.
+// axis-aligned boxes, and a body is pushed out of solid colliders that have no body.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -82,8 +82,8 @@ namespace UnityEngine
         private static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
         /// <summary>
-        /// Moves every body, then sends Enter for pairs that began to touch, Stay for touching
-        /// triggers and Exit for pairs that parted.
+        /// Moves every body and pushes it out of solid colliders, then sends Enter for pairs that
+        /// began to touch, Stay for touching triggers and Exit for pairs that parted.
         /// </summary>
         internal static void step()
         {
@@ -98,6 +98,16 @@ namespace UnityEngine
             }
             List<Collider> colliders = Engine.all<Collider>();
             colliders.Sort((a, b) => a.id - b.id);
+            foreach (Collider a in colliders)
+            {
+                foreach (Collider b in colliders)
+                {
+                    if (!a.isTrigger && !b.isTrigger && !(a.body is null) && b.body is null)
+                    {
+                        push(a.body, a.bounds, b.bounds);
+                    }
+                }
+            }
             HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < colliders.Count; i++)
             {
@@ -128,6 +138,26 @@ namespace UnityEngine
                 }
             }
             touching = now;
+        }
+
+        // Moves the body out along the axis of least overlap and stops its velocity into the other.
+        private static void push(Rigidbody rb, Bounds a, Bounds b)
+        {
+            Vector3 d = a.center - b.center;
+            Vector3 s = (a.size + b.size) * 0.5f;
+            float x = s.x - System.Math.Abs(d.x), y = s.y - System.Math.Abs(d.y), z = s.z - System.Math.Abs(d.z);
+            float depth = System.Math.Min(x, System.Math.Min(y, z));
+            if (depth <= 0)
+            {
+                return;
+            }
+            Vector3 n = depth == x ? new Vector3(d.x < 0 ? -1 : 1, 0, 0) : depth == y ? new Vector3(0, d.y < 0 ? -1 : 1, 0) : new Vector3(0, 0, d.z < 0 ? -1 : 1);
+            rb.transform.position += n * depth;
+            float into = rb.velocity.x * n.x + rb.velocity.y * n.y + rb.velocity.z * n.z;
+            if (into < 0)
+            {
+                rb.velocity -= n * into;
+            }
         }
 
         private static bool live(Collider c)

@@ -40,8 +40,6 @@ public class PlayTests : GameTest
         until(() => anim == "running", () => seen.Add(anim));
         Assert.Equal("ground", seen[seen.Count - 2]);
         Assert.Equal(0.5f, role.position.y, 2);
-        wait(0.5f);
-        Assert.Equal(0.5f, role.position.y, 2);
         Assert.InRange(find("CloudCam").position.x - role.position.x, cloud - 0.5f, cloud + 0.5f);
         Assert.InRange(Camera.main.transform.position.x, role.position.x - 15, role.position.x);
 
@@ -86,7 +84,10 @@ public class PlayTests : GameTest
         wait(1.5f);
         Assert.Equal(1, Time.timeScale);
 
-        // Past the block, the role runs off the end of the ground and falls.
+        // Past the block, the role lands and runs on the ground, then runs off its end and falls.
+        until(() => role.position.x > 59);
+        Assert.Equal("running", anim);
+        Assert.Equal(0.5f, role.position.y, 2);
         until(() => role.position.x > 60.6f);
         Assert.Equal("down", anim);
         float y = role.position.y;

@@ -179,9 +179,9 @@ public static class Scenes
     }
 
     /// <summary>
-    /// The placeholder level: ground with a gap, a checkpoint at the start and one midway, an
-    /// obstacle in each checkpoint section, a coin, a hint trigger before the first obstacle, the
-    /// finish flag, and the moving parts beside the track.
+    /// The placeholder level: ground with a gap whose bottom block ends a fall, a checkpoint at the
+    /// start and one midway, an obstacle in each checkpoint section, a coin, a hint trigger before
+    /// the first obstacle, the finish flag, and the moving parts beside the track.
     /// </summary>
     private static GameObject map(string name)
     {
@@ -189,6 +189,7 @@ public static class Scenes
         GameObject block = child(map, "Block");
         box(child(block, "Block1", 30, 0.25f), 1, 0.5f, 1);
         box(child(block, "Block2", 95, 0.25f), 1, 0.5f, 1);
+        box(child(block, "Block3", 62, -3), 4, 2, 4);
         GameObject point = child(block, "BlockPoint", 85, 1, 3);
         box(point, 1, 1, 1);
         GameObject points = child(point, "point");

@@ -167,10 +167,11 @@ public class AdManager : MonoBehaviour
 			return;
 		interstitial.InterstitialAdReceive = null;
         Debug.Log("showInterAD destroyInterAD");
-        // A fresh load is requested right after Dispose on the same instance, so the next
-        // showInterAD finds one pending.
+        // A disposed instance is released, so a fresh one is made and loaded for the next
+        // showInterAD.
         interstitial.Dispose();
-		interstitial.LoadAd();
+		interstitial = null;
+		initInterAD();
 	}
 
 	/// <summary>

@@ -22,7 +22,7 @@ public class GameEndBox : BaseBox
         init();
         txt_gold.text = "+" + comm.GameData.addGold;
         btn_ad.interactable = AdManager.vADLoadOk();
-        isUpdate = false;
+        isUpdate = true;
     }
 
     /// <summary>

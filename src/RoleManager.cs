@@ -127,10 +127,11 @@ public class RoleManager : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // While stopped, the only work is waiting for the finish flag animation to end before
-        // leaving the scene.
+        // While stopped, picked coins still count when their animation ends, and the finish flag
+        // animation is waited on before leaving the scene.
         if (!GameScene.Instance.startGo)
         {
+            UpdateGold();
             if (endFlag != null)
             {
                 AnimatorStateInfo stateInfo = endFlag.GetCurrentAnimatorStateInfo(0);
@@ -422,7 +423,7 @@ public class RoleManager : MonoBehaviour
             return;
         }
         string ty = collision.gameObject.name;
-       if (ty.IndexOf(TYPE_NOVICE) != -1)
+       if (ty.IndexOf(TYPE_NOVICE) != -1 && instancePanel.activeSelf)
         {
             instancePanel.SetActive(false);
             StartCoroutine(ResetTimeScale());

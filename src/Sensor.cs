@@ -17,7 +17,7 @@ public class Sensor : MonoBehaviour
     void OnTriggerEnter(Collider other) {
         if (other.gameObject.name.IndexOf("Normal") != -1) {
             //传感器扫描到平面的倾角
-            float angles = Mathf.Deg2Rad * other.transform.eulerAngles.z;
+            float angles = Mathf.Deg2Rad * Mathf.DeltaAngle(0, other.transform.eulerAngles.z);
             //平面的size
             Vector3 parentSize = Vector3.Scale(other.transform.lossyScale, other.gameObject.GetComponent<BoxCollider>().size);
             //获取角色信息
@@ -39,7 +39,7 @@ public class Sensor : MonoBehaviour
     void OnTriggerStay(Collider other) {
         if (other.gameObject.name.IndexOf("Normal") != -1) {
             //传感器扫描到平面的倾角
-            float angles = Mathf.Deg2Rad * other.transform.eulerAngles.z;
+            float angles = Mathf.Deg2Rad * Mathf.DeltaAngle(0, other.transform.eulerAngles.z);
             //平面的size
             Vector3 parentSize = Vector3.Scale(other.transform.lossyScale, other.gameObject.GetComponent<BoxCollider>().size);
             //获取角色信息

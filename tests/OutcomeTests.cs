@@ -90,6 +90,11 @@ public class OutcomeTests : GameTest
         Assert.Equal("2", text("txt_gold"));
         Assert.Equal("Level 2", text("txt_level"));
         Assert.Equal(2, GameData.Userinfo.Level);
+
+        // Closing the box released its interstitial; the next finish shows a fresh one.
+        play();
+        reachFinish();
+        Assert.Equal(2, count("ad: interstitial shown"));
     }
 
     [Fact]

@@ -173,7 +173,7 @@ public class PlayTests : GameTest
         place(slope, 0.25f, -1.433f, "OnTriggerStay");
         Assert.True(player.Controlled);
 
-        // Downhill: the upper corner; above the surface control goes.
+        // Downhill, read back as 330: the upper corner; above the surface control goes.
         slope.localEulerAngles = new Vector3(0, 0, -30);
         place(slope, 0.25f, -0.567f, "OnTriggerStay");
         Assert.False(player.Controlled);

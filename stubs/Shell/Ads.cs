@@ -76,13 +76,19 @@ namespace Shell
     {
         public Action InterstitialAdReceive;
         private bool ready;
+        private bool disposed;
 
         public InterstitialAd(int sid)
         {
         }
 
+        // A disposed interstitial is released and loads nothing.
         public void LoadAd()
         {
+            if (disposed)
+            {
+                return;
+            }
             ready = true;
             InterstitialAdReceive?.Invoke();
         }
@@ -101,6 +107,7 @@ namespace Shell
         public void Dispose()
         {
             ready = false;
+            disposed = true;
             Debug.Log("ad: interstitial disposed");
         }
     }

@@ -138,6 +138,13 @@ namespace UnityEngine
             return (float)Math.Tan(f);
         }
 
+        // The shortest turn from current to target, from -180 to 180.
+        public static float DeltaAngle(float current, float target)
+        {
+            float d = ((target - current) % 360 + 360) % 360;
+            return d > 180 ? d - 360 : d;
+        }
+
         public static float Max(float a, float b)
         {
             return Math.Max(a, b);

@@ -201,7 +201,7 @@ namespace UnityEngine
 
     /// <summary>
     /// A child's position is its parent's plus its own; rotation and scale of parents are not
-    /// applied to it. Euler angles are kept as set.
+    /// applied to it. Local euler angles are kept as set; world ones read from 0 to 360.
     /// </summary>
     public class Transform : Component
     {
@@ -224,7 +224,11 @@ namespace UnityEngine
 
         public Vector3 eulerAngles
         {
-            get { return parentT is null ? localEulerAngles : parentT.eulerAngles + localEulerAngles; }
+            get
+            {
+                Vector3 e = parentT is null ? localEulerAngles : parentT.eulerAngles + localEulerAngles;
+                return new Vector3((e.x % 360 + 360) % 360, (e.y % 360 + 360) % 360, (e.z % 360 + 360) % 360);
+            }
             set { localEulerAngles = parentT is null ? value : value - parentT.eulerAngles; }
         }
 

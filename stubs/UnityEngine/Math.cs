@@ -138,10 +138,16 @@ namespace UnityEngine
             return (float)Math.Tan(f);
         }
 
+        // t wrapped into 0 to length.
+        public static float Repeat(float t, float length)
+        {
+            return (t % length + length) % length;
+        }
+
         // The shortest turn from current to target, from -180 to 180.
         public static float DeltaAngle(float current, float target)
         {
-            float d = ((target - current) % 360 + 360) % 360;
+            float d = Repeat(target - current, 360);
             return d > 180 ? d - 360 : d;
         }
 

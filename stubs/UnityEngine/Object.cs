@@ -227,7 +227,7 @@ namespace UnityEngine
             get
             {
                 Vector3 e = parentT is null ? localEulerAngles : parentT.eulerAngles + localEulerAngles;
-                return new Vector3((e.x % 360 + 360) % 360, (e.y % 360 + 360) % 360, (e.z % 360 + 360) % 360);
+                return new Vector3(Mathf.Repeat(e.x, 360), Mathf.Repeat(e.y, 360), Mathf.Repeat(e.z, 360));
             }
             set { localEulerAngles = parentT is null ? value : value - parentT.eulerAngles; }
         }

@@ -40,7 +40,7 @@ public class BaseBox : MonoBehaviour
         AnimatorStateInfo nowInfo = boxAnim.GetCurrentAnimatorStateInfo(0);
         // The state name must match HIDEBOX. The box is destroyed only after the hide clip has
         // played past its end (normalizedTime > 1).
-        if (nowInfo.IsName("BoxHide") && nowInfo.normalizedTime > 1) {
+        if (nowInfo.IsName(HIDEBOX) && nowInfo.normalizedTime > 1) {
             Debug.Log("onBoxHideOver");
             Destroy(gameObject);
         }

@@ -14,10 +14,8 @@ public class BlockBallItem : MonoBehaviour
         isPlay = false;
         startP = this.gameObject.transform.Find("start").position;
         // startP is captured once in Start, so moving "start" later has no effect.
-        startP = new Vector3(startP.x, startP.y, startP.z);
 
         oldP = this.gameObject.transform.position;
-        oldP = new Vector3(oldP.x, oldP.y, oldP.z);
         rig = this.gameObject.GetComponent<Rigidbody>();
         rig.useGravity = false;
     }
@@ -53,6 +51,6 @@ public class BlockBallItem : MonoBehaviour
         // spot.
         rig.useGravity = false;
         rig.velocity = Vector3.zero;
-        this.gameObject.transform.position = new Vector3(oldP.x, oldP.y, oldP.z);
+        this.gameObject.transform.position = oldP;
     }
 }

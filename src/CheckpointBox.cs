@@ -36,7 +36,7 @@ public class CheckpointBox : BaseBox
             GameObject obj = Instantiate(checkItem, item_data.transform, false);
             Vector3 v = obj.transform.localPosition;
             // Items sit SPX apart in a row, e.g. the fifth (i = 4) at x = 1664.
-            v.x = i * (SPX);
+            v.x = i * SPX;
             obj.transform.localPosition = v;
             CheckpointItem item = obj.GetComponent<CheckpointItem>();
             item.setValue(list[i]);
@@ -49,7 +49,7 @@ public class CheckpointBox : BaseBox
         item_data.sizeDelta = new Vector2(list.Length * SPX, 728);
         // With the selection past index 2 the strip scrolls left by (selectId + 1) * SPX, e.g.
         // selectId 5 gives x = -2496; otherwise it stays at 0.
-        item_data.GetComponent<RectTransform>().localPosition = new Vector3(-(selectId > 2 ? selectId + 1 : 0) * SPX, 0, 0);
+        item_data.localPosition = new Vector3(-(selectId > 2 ? selectId + 1 : 0) * SPX, 0, 0);
     }
 
     public void itemClick()

@@ -45,9 +45,9 @@ public class GameEndScene : MonoBehaviour
 
     private void initMapRole()
     {
-        GameObject role = (GameObject)Instantiate(Resources.Load(comm.GameData.Userinfo.RoleData.anim), roleData.transform, false);
+        Instantiate(Resources.Load(comm.GameData.Userinfo.RoleData.anim), roleData.transform, false);
         // Uses selecTollData after the advance above, so the next level's map loads.
-        GameObject map = (GameObject)Instantiate(Resources.Load(comm.GameData.selecTollData.Url), mapData.transform, false);
+        Instantiate(Resources.Load(comm.GameData.selecTollData.Url), mapData.transform, false);
     }
 
     public void OnDestroy()

@@ -19,8 +19,7 @@ public class PointMove : MonoBehaviour
     void Start()
     {
         oldP = this.gameObject.transform.position;
-        oldP = new Vector3(oldP.x, oldP.y, oldP.z);
-        moveP = new Vector3(oldP.x, oldP.y, oldP.z);
+        moveP = oldP;
         point = this.gameObject.transform.Find("point");
 
 
@@ -29,11 +28,10 @@ public class PointMove : MonoBehaviour
         for (int i = 0, len = moveList.Length; i < len; i++)
         {
             Transform obj = point.GetChild(i);
-            Vector3 pointP = obj.position;
             // The scale's magnitude is the speed in units per second, e.g. scale (1,1,1) gives
             // about 1.73.
             speedList[i] = obj.localScale.magnitude;
-            moveList[i] = new Vector3(pointP.x, pointP.y, pointP.z);
+            moveList[i] = obj.position;
         }
         index = 0;
         addInx = 1;
@@ -50,7 +48,7 @@ public class PointMove : MonoBehaviour
         // MoveTowards lands exactly on the target, so the exact zero test ends each leg.
         if ( Vector3.Distance(moveP,v) > 0)
         {
-            moveP = Vector3.MoveTowards(moveP, v, (speedList[index] * Time.deltaTime));
+            moveP = Vector3.MoveTowards(moveP, v, speedList[index] * Time.deltaTime);
         }
         else
         {
@@ -88,8 +86,8 @@ public class PointMove : MonoBehaviour
 
     public void revive()
     {
-        this.gameObject.transform.position = new Vector3(oldP.x, oldP.y, oldP.z);
-        moveP = new Vector3(oldP.x, oldP.y, oldP.z);
+        this.gameObject.transform.position = oldP;
+        moveP = oldP;
         // Revive restarts movement at once from the first point without waiting for play.
         isPlay = true;
 

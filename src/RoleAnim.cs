@@ -33,7 +33,7 @@ public class RoleAnim : MonoBehaviour
 	    {
             AudioManage.Instance.playSound("m6");
 		    utils.VibratorManage.startVi(20);
-            ParticleManage.Instance.playByName(DIE);
+            ParticleManage.Instance.playByName(ParticleManage.DIE);
         }
         else  if (name == JUMP)
         {
@@ -45,7 +45,7 @@ public class RoleAnim : MonoBehaviour
         }
         else if (name == GROUND)
         {
-            ParticleManage.Instance.playByName(GROUND);
+            ParticleManage.Instance.playByName(ParticleManage.GROUND);
         }
         else if (name == RUN)
         {

@@ -109,10 +109,9 @@ public class RoleManager : MonoBehaviour
 
         instancePanel.SetActive(false);
 
-        Vector3 oldV = transform.position;
         // Only the height offset is taken from the scene; x and z of D_VALUE stay as set, so the
         // camera follows at a fixed offset.
-        D_VALUE.y = cam.transform.position.y - oldV.y;
+        D_VALUE.y = cam.transform.position.y - transform.position.y;
     }
 
     public void StartGame()
@@ -267,15 +266,15 @@ public class RoleManager : MonoBehaviour
         Vector3 go = transform.position;
         go += D_VALUE;
         float mm = isDownBlock ? SMOOTH : MAX_SMOOTH;
-        // Steps the follow rate by 0.2 per physics step toward the target, so switching between
-        // air and ground rates does not jerk the camera.
+        // Steps the follow rate by add_smooth per physics step toward the target, so switching
+        // between air and ground rates does not jerk the camera.
         if (olds > mm)
         {
-            olds -= 0.2f;
+            olds -= add_smooth;
         }
         else  if (olds < mm)
         {
-            olds += 0.2f;
+            olds += add_smooth;
         }
         
         cam.transform.position = Vector3.Lerp(cam.transform.position, go, olds * Time.deltaTime);
@@ -322,7 +321,6 @@ public class RoleManager : MonoBehaviour
             return;
         }
         string ty = collision.gameObject.name;
-        Collider col1 = gameObject.GetComponent<Collider>();
         if (ty.IndexOf(TYPE_BLOCK) != -1)
         {
             setDie();
@@ -385,7 +383,7 @@ public class RoleManager : MonoBehaviour
         else  if (ty.IndexOf(TYPE_ENDFLAG) != -1)
         {
             AudioManage.Instance.playSound("m7");
-            ParticleManage.Instance.playByName("end");
+            ParticleManage.Instance.playByName(ParticleManage.END);
             stopMove();
             utils.VibratorManage.startVi(20);
             endFlag = collision.gameObject.GetComponent<Animator>();
@@ -401,7 +399,7 @@ public class RoleManager : MonoBehaviour
                 utils.VibratorManage.startVi(20);
                 cAnim.Play(ANIM_GAT);
                 goldAnimList.Add(cAnim);
-                ParticleManage.Instance.playByName("eat");
+                ParticleManage.Instance.playByName(ParticleManage.EAT);
             }
         }
         else if ( ty.IndexOf(TYPE_NOVICE) != -1)

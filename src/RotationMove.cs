@@ -24,11 +24,9 @@ public class RotationMove : MonoBehaviour
         if ( start != null)
         {
             startP = start.position;
-            startP = new Vector3(startP.x, startP.y, startP.z);
         }
         oldR = this.gameObject.transform.localEulerAngles;
-        oldR = new Vector3(oldR.x, oldR.y, oldR.z);
-        moveR = new Vector3(oldR.x, oldR.y, oldR.z);
+        moveR = oldR;
         point = this.gameObject.transform.Find("rotation");
 
 
@@ -65,7 +63,7 @@ public class RotationMove : MonoBehaviour
         Vector3 v = moveList[index];
         if (Vector3.Distance(moveR, v) > 0)
         {
-            moveR = Vector3.MoveTowards(moveR, v, (speedList[index] * Time.deltaTime));
+            moveR = Vector3.MoveTowards(moveR, v, speedList[index] * Time.deltaTime);
         }
         else
         {
@@ -107,8 +105,8 @@ public class RotationMove : MonoBehaviour
 
     public void revive()
     {
-        this.gameObject.transform.localEulerAngles = new Vector3(oldR.x, oldR.y, oldR.z);
-        moveR = new Vector3(oldR.x, oldR.y, oldR.z);
+        this.gameObject.transform.localEulerAngles = oldR;
+        moveR = oldR;
         // After revive it moves again right away, even if it had stopped after a single pass.
         isPlay = true;
 

@@ -9,10 +9,9 @@ public class Seesaw : MonoBehaviour
     void Start()
     {
         gameO = this.gameObject.transform.Find("Normal");
-        rig = this.gameO.gameObject.GetComponent<Rigidbody>();
+        rig = gameO.GetComponent<Rigidbody>();
 
-        oldR = this.gameObject.transform.Find("Normal").localEulerAngles;
-        oldR = new Vector3(oldR.x, oldR.y, oldR.z);
+        oldR = gameO.localEulerAngles;
     }
 
     public void revive()
@@ -20,7 +19,7 @@ public class Seesaw : MonoBehaviour
         // Rotation is frozen while the angles are reset so physics does not turn it during the
         // write, then released so the seesaw tips again.
         rig.freezeRotation = true;
-        gameO.localEulerAngles = new Vector3(oldR.x, oldR.y, oldR.z);
+        gameO.localEulerAngles = oldR;
         rig.freezeRotation = false;
     }
 

@@ -217,7 +217,7 @@ public static class Scenes
         child(relive, "cp2", 70, 0.5f);
         GameObject coin = child(map, "Coin1", 10, 0.5f);
         box(coin, 1, 1, 1).isTrigger = true;
-        animator(coin, "idle", RoleManager.ANIM_GAT);
+        animator(coin, "idle", RoleManager.ANIM_GET);
         box(child(map, "Novice1", 22, 1.5f), 4, 3, 4).isTrigger = true;
         GameObject finish = child(map, "Finish", 120, 3);
         box(finish, 1, 6, 4).isTrigger = true;

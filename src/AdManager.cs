@@ -48,7 +48,7 @@ public class AdManager : MonoBehaviour
             videoAd = new VideoAd(SID_VIDEO);
             Debug.Log("videoAd videoAd11:" + videoAd);
 			videoAd.VideoAdError = VADError;
-			videoAd.VideoAdPlayable = VADLoad;
+			videoAd.VideoAdPlayable = VADPlayable;
             videoAd.VideoAdStart = () => {
                 Debug.Log("videoAd VideoAdStart");
             };
@@ -72,7 +72,7 @@ public class AdManager : MonoBehaviour
         }
 	}
 
-	private static void VADLoad()
+	private static void VADPlayable()
     {
         Debug.Log("videoAd VideoAdPlayable");
     }

@@ -15,7 +15,7 @@ public class AudioManage : MonoBehaviour
     private bool soundStatus;
     //播放器
     public AudioSource audiosource;
-    private string bgMiuid;
+    private string bgMusicId;
 
     void Awake() {
         // The first instance wins. Later copies destroy themselves before touching any state.
@@ -37,7 +37,7 @@ public class AudioManage : MonoBehaviour
             playStatus = BayatGames.SaveGameFree.SaveGame.Load<bool>("music_play");
         } else {//如果没有存储过 则默认开启
             playStatus = true;
-            // bgMiuid is still null here, so this only saves the value.
+            // bgMusicId is still null here, so this only saves the value.
             setPlayStatus(playStatus);
         }
     }
@@ -48,12 +48,12 @@ public class AudioManage : MonoBehaviour
     /// <param name="_mid">音乐ID</param>  
     public void playBgMusic(string _mid) {
         // The id is kept even when music is off, so turning music on resumes it.
-        if(bgMiuid != _mid) {
-            bgMiuid = _mid;
+        if(bgMusicId != _mid) {
+            bgMusicId = _mid;
         }
         //检测音乐播放开关是否是打开的
         if (getPlayStatus()) {
-            AudioClip mclip = Resources.Load<AudioClip>(DataCenter.dataCeneter.getMusicObj()[bgMiuid].Url);
+            AudioClip mclip = Resources.Load<AudioClip>(DataCenter.dataCeneter.getMusicObj()[bgMusicId].Url);
             // Stop before swapping the clip. Asking for the same id again restarts it from the
             // start.
             if (audiosource.isPlaying) {
@@ -79,7 +79,7 @@ public class AudioManage : MonoBehaviour
     //继续播放
     public void play() {
         // Replays the last requested id.
-        playBgMusic(bgMiuid);
+        playBgMusic(bgMusicId);
     }
     //停止播放
     public void stopSound() {
@@ -107,8 +107,8 @@ public class AudioManage : MonoBehaviour
 
         // Turning music on replays only if a track was asked for earlier.
         if (playStatus) {
-            if (bgMiuid != null) {
-                playBgMusic(bgMiuid);
+            if (bgMusicId != null) {
+                playBgMusic(bgMusicId);
             }
         } else {
             stopBgMusic();

@@ -11,17 +11,17 @@ public class CheckpointItem : MonoBehaviour
 
     private Text show_lv;
     public GameObject img_select;
-    private TollgateData tolIinfo;
-    public void setValue(TollgateData _tolIInfo)
+    private TollgateData tollInfo;
+    public void setValue(TollgateData _tollInfo)
     {
-        tolIinfo = _tolIInfo;
+        tollInfo = _tollInfo;
         setInfo();
     }
 
     private void setInfo()
     {
         // Levels above the player's unlocked level are locked and show no select or unlock button.
-        btn_lock.SetActive(comm.GameData.Userinfo.Level < tolIinfo.level);
+        btn_lock.SetActive(comm.GameData.Userinfo.Level < tollInfo.level);
         btn_unlock.SetActive(false);
         img_select.SetActive(false);
         if ( btn_lock.activeSelf )
@@ -32,7 +32,7 @@ public class CheckpointItem : MonoBehaviour
         {
             // Among unlocked levels, the selected one shows the select marker instead of the
             // unlock button.
-            img_select.SetActive(tolIinfo.level == comm.GameData.selecTollData.level);
+            img_select.SetActive(tollInfo.level == comm.GameData.selecTollData.level);
 
             btn_unlock.SetActive(!img_select.activeSelf);
             if ( img_select.activeSelf)
@@ -46,13 +46,13 @@ public class CheckpointItem : MonoBehaviour
         }
         // show_lv is always assigned by one of the branches, and the level number goes on
         // whichever label is visible.
-        show_lv.text = tolIinfo.level.ToString();
+        show_lv.text = tollInfo.level.ToString();
     }
 
     public void onItemClick()
     {
         AudioManage.Instance.playSound("m10");
-        comm.GameData.selecTollData = tolIinfo;
+        comm.GameData.selecTollData = tollInfo;
         CheckpointBox.Instance.itemClick();
     }
 }

@@ -11,9 +11,9 @@ public class ElementManage : MonoBehaviour
     /// Adds behaviours by child naming: a "point" child gives PointMove, "rotation" RotationMove,
     /// "start" BlockBallItem, and "Seesaw" in the name Seesaw; one object can get several.
     /// </summary>
-    public static void setElement(Transform _elmentP)
+    public static void setElement(Transform _elementP)
     {
-        if ( _elmentP == null )
+        if ( _elementP == null )
         {
             return;
         }
@@ -26,9 +26,9 @@ public class ElementManage : MonoBehaviour
             rotationList = new List<RotationMove>();
             seesawList = new List<Seesaw>();
         }
-        for ( int i = 0,len = _elmentP.childCount; i < len; i++ )
+        for ( int i = 0,len = _elementP.childCount; i < len; i++ )
         {
-            Transform obj = _elmentP.GetChild(i);
+            Transform obj = _elementP.GetChild(i);
             if ( obj.Find("point") != null )
             {
                 PointMove pm = obj.gameObject.AddComponent<PointMove>();
@@ -41,13 +41,13 @@ public class ElementManage : MonoBehaviour
             }
             if (obj.Find("start") != null)
             {
-                BlockBallItem rm = obj.gameObject.AddComponent<BlockBallItem>();
-                ballList.Add(rm);
+                BlockBallItem ball = obj.gameObject.AddComponent<BlockBallItem>();
+                ballList.Add(ball);
             }
             if (obj.name.IndexOf("Seesaw") != -1)
             {
-                Seesaw rm = obj.gameObject.AddComponent<Seesaw>();
-                seesawList.Add(rm);
+                Seesaw seesaw = obj.gameObject.AddComponent<Seesaw>();
+                seesawList.Add(seesaw);
             }
         }
     }

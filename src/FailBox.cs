@@ -29,7 +29,7 @@ public class FailBox : BaseBox
     {
         // A free revive is offered only in the first checkpoint section; later sections require
         // watching a video.
-        spr_rest.SetActive(getRelivP());
+        spr_rest.SetActive(getRelivePos());
         spr_ad.SetActive(!spr_rest.activeSelf);
         if (spr_ad.activeSelf)
         {
@@ -51,7 +51,7 @@ public class FailBox : BaseBox
     /// Picks the checkpoint whose span [x, next x) holds the role's x, or the last one when the
     /// role is past it, and stores it in restV; returns whether it is the first.
     /// </summary>
-    private bool getRelivP()
+    private bool getRelivePos()
     {
         Vector3 rv = RoleManager.Instance.transform.position;
         Transform restParent = GameScene.Instance.Reliveps;

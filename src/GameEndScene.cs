@@ -12,7 +12,7 @@ public class GameEndScene : MonoBehaviour
     public GameObject roleData;
     public GameObject uiData;
     public GameObject gameEndBox;
-    private TollgateData tolleData;
+    private TollgateData nextTollgate;
     private userData.UserInfo userInfo;
 
 
@@ -29,13 +29,13 @@ public class GameEndScene : MonoBehaviour
         userInfo.gold += comm.GameData.addGold;
         // Moves the selection to the next level and unlocks it; on the last level the selection
         // stays the same.
-        tolleData = DataCenter.dataCeneter.GetTollgateDataByLv(comm.GameData.selecTollData.level + 1);
-        if (tolleData != null)
+        nextTollgate = DataCenter.dataCeneter.GetTollgateDataByLv(comm.GameData.selecTollData.level + 1);
+        if (nextTollgate != null)
         {
-            comm.GameData.selecTollData = tolleData;
-            if (userInfo.Level < tolleData.level)
+            comm.GameData.selecTollData = nextTollgate;
+            if (userInfo.Level < nextTollgate.level)
             {
-                userInfo.Level = tolleData.level;
+                userInfo.Level = nextTollgate.level;
             }
         }
         comm.GameData.SaveUserinfo();

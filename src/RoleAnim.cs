@@ -71,11 +71,11 @@ public class RoleAnim : MonoBehaviour
 		    // after the end.
 		    if (stateInfo.normalizedTime > 1f)
 		    {
-			    over1();
+			    onAnimOver();
 		    }
 	    }
     }
-	public void over1()
+	public void onAnimOver()
 	{
 		switch (playName)
 		{

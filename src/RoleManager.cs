@@ -28,7 +28,7 @@ public class RoleManager : MonoBehaviour
     private RoleAnim roleAnim;
 
     private bool isMouseDown;
-    private int dowN;
+    private int downNum;
 
     /// <summary>
     /// Physics step at normal speed; fixedDeltaTime is always scaled with timeScale so slow motion
@@ -70,7 +70,7 @@ public class RoleManager : MonoBehaviour
     public const string TYPE_NORMAL = "Normal";
     public const string TYPE_NOVICE = "Novice";
 
-    public const string ANIM_GAT = "get";
+    public const string ANIM_GET = "get";
 
     public float SLOWDOWNFACTOR = 0.1f;
 
@@ -95,8 +95,8 @@ public class RoleManager : MonoBehaviour
         }
     }
 
-    NoviceManager novicManage;
-    private float olds;
+    NoviceManager noviceManager;
+    private float camSmooth;
     // Use this for initialization
     void Start()
     {
@@ -118,7 +118,7 @@ public class RoleManager : MonoBehaviour
     {
         controlled = true;
         // Camera follow starts at the fast rate.
-        olds = MAX_SMOOTH;
+        camSmooth = MAX_SMOOTH;
         roleAnim.play(RoleAnim.RUN);
     }
     
@@ -204,10 +204,10 @@ public class RoleManager : MonoBehaviour
             // Counts physics steps the button has been held; after KEY_DOWN_NUM steps holding
             // boosts the rise, and after MAX_KEY_DOWN_NUM it slows the fall down to
             // MAX_KEY_LAND_SPEEDY.
-            dowN++;
-            if (dowN > KEY_DOWN_NUM)
+            downNum++;
+            if (downNum > KEY_DOWN_NUM)
             {
-                if (dowN < MAX_KEY_DOWN_NUM)
+                if (downNum < MAX_KEY_DOWN_NUM)
                 {
                     newVelocity.y += JUMP_ADD_SPEEDY * tn;
                 }
@@ -241,7 +241,7 @@ public class RoleManager : MonoBehaviour
             {
                 scriptAnim = goldAnimList[i];
                 stateInfo = scriptAnim.GetCurrentAnimatorStateInfo(0);
-                if (stateInfo.IsName(ANIM_GAT))
+                if (stateInfo.IsName(ANIM_GET))
                 {
                     if (stateInfo.normalizedTime >= 1f)
                     {
@@ -263,26 +263,26 @@ public class RoleManager : MonoBehaviour
     void UpdateCam()
     {
         bool isDownBlock = roleAnim.playName == RoleAnim.DOWN ||roleAnim.playName == RoleAnim.JUMP||roleAnim.playName == RoleAnim.AIRHIKE;
-        Vector3 go = transform.position;
-        go += D_VALUE;
-        float mm = isDownBlock ? SMOOTH : MAX_SMOOTH;
+        Vector3 camPos = transform.position;
+        camPos += D_VALUE;
+        float targetSmooth = isDownBlock ? SMOOTH : MAX_SMOOTH;
         // Steps the follow rate by add_smooth per physics step toward the target, so switching
         // between air and ground rates does not jerk the camera.
-        if (olds > mm)
+        if (camSmooth > targetSmooth)
         {
-            olds -= add_smooth;
+            camSmooth -= add_smooth;
         }
-        else  if (olds < mm)
+        else  if (camSmooth < targetSmooth)
         {
-            olds += add_smooth;
+            camSmooth += add_smooth;
         }
         
-        cam.transform.position = Vector3.Lerp(cam.transform.position, go, olds * Time.deltaTime);
+        cam.transform.position = Vector3.Lerp(cam.transform.position, camPos, camSmooth * Time.deltaTime);
 
     }
     void OnDown()
     {
-        dowN = 0;
+        downNum = 0;
         jumpNum++;
         // Allows a jump and one double jump; later taps only count up until landing resets the
         // counter.
@@ -310,7 +310,7 @@ public class RoleManager : MonoBehaviour
     }
     void OnUp()
     {
-        dowN = 0;
+        downNum = 0;
         isMouseDown = false;
     }
     void OnCollisionEnter(Collision collision)
@@ -397,7 +397,7 @@ public class RoleManager : MonoBehaviour
             {
                 AudioManage.Instance.playSound("m8");
                 utils.VibratorManage.startVi(20);
-                cAnim.Play(ANIM_GAT);
+                cAnim.Play(ANIM_GET);
                 goldAnimList.Add(cAnim);
                 ParticleManage.Instance.playByName(ParticleManage.EAT);
             }
@@ -407,10 +407,10 @@ public class RoleManager : MonoBehaviour
             Time.timeScale = SLOWDOWNFACTOR;
             Time.fixedDeltaTime = Time.timeScale * NOVICE_TIME;
             instancePanel.SetActive(true);
-            novicManage = instancePanel.GetComponent<NoviceManager>();
+            noviceManager = instancePanel.GetComponent<NoviceManager>();
             // The last character of the object name is the hint number, so names must end in a
             // single digit from 0 to 9.
-            novicManage.show(int.Parse(ty.Remove(0, ty.Length - 1)));
+            noviceManager.show(int.Parse(ty.Remove(0, ty.Length - 1)));
         } 
     }
 
@@ -485,16 +485,16 @@ public class RoleManager : MonoBehaviour
     }
 	public void reliveRole()
     {
-        Vector3 go = transform.position;
-        go += D_VALUE;
+        Vector3 camPos = transform.position;
+        camPos += D_VALUE;
         // Snaps the camera instead of smoothing so it does not sweep across the map to the revive
         // point.
-        cam.transform.position = go;
+        cam.transform.position = camPos;
         gameObject.SetActive(true);
         clearJumpNum();
         roleAnim.reliveRole();
         isDie = false;
-        dowN = 0;
+        downNum = 0;
         isMouseDown = false;
         controlled = true;
     }
@@ -531,10 +531,10 @@ public class RoleManager : MonoBehaviour
 
     void setObjPos(float _x, float _y)
     {
-        Vector3 go = gameObject.transform.position;
-        go.x += _x;
-        go.y += _y;
-        gameObject.transform.position = go;
+        Vector3 pos = gameObject.transform.position;
+        pos.x += _x;
+        pos.y += _y;
+        gameObject.transform.position = pos;
     }
 
 }

@@ -63,29 +63,29 @@ public class Sensor : MonoBehaviour
     }
 
     /// <summary>
-    /// The parameter holds the angle in radians, not a tangent. With size.y 2 and 30° (0.5236 rad)
+    /// The angle is in radians. With size.y 2 and 30° (0.5236 rad)
     /// the result is 2 * cos = 1.732.
     /// </summary>
-    private float getH(Vector3 size, float tanz) {
-        if (tanz == 0) {
+    private float getH(Vector3 size, float angle) {
+        if (angle == 0) {
             return 0;
         }
-        if (tanz < 0) {
-            tanz = -tanz;
+        if (angle < 0) {
+            angle = -angle;
         }
-        return size.y * Mathf.Cos(tanz);
+        return size.y * Mathf.Cos(angle);
     }
     /// <summary>
     /// Also uses size.y. With size.y 2 and 30° the result is 2 * sin = 1.0.
     /// </summary>
-    private float getW(Vector3 size, float tanz) {
-        if (tanz == 0) {
+    private float getW(Vector3 size, float angle) {
+        if (angle == 0) {
             return 0;
         }
-        if (tanz < 0) {
-            tanz = -tanz;
+        if (angle < 0) {
+            angle = -angle;
         }
-        return size.y * Mathf.Sin(tanz);
+        return size.y * Mathf.Sin(angle);
     }
     //左上，右下，左下，右上
     private Vector3[] getOtherP(Vector3 _centreP, Vector3 _otherSize,float _addH,float _addW) {

@@ -54,9 +54,9 @@ public class ShopBox : BaseBox
             Vector3 p = obj.transform.localPosition;
             p.x = i * SPX;
             obj.transform.localPosition = p;
-            ShopItem warp = obj.GetComponent<ShopItem>();
-            warp.setValue(list[i]);
-            itemlist[i] = warp;
+            ShopItem item = obj.GetComponent<ShopItem>();
+            item.setValue(list[i]);
+            itemlist[i] = item;
         }
         item_data.sizeDelta = new Vector2(list.Length * SPX, 728);
         item_data.transform.localPosition = new Vector3(0, 0, 0);//设置为一致，避免缩小

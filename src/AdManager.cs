@@ -186,7 +186,7 @@ public class AdManager : MonoBehaviour
 	/// <summary>
 	/// 设置五星好评显示为第一次
 	/// </summary>
-	public static void setFistShowTime()
+	public static void setFirstShowTime()
 	{
 		Shell.AppRater.SetFirstShowTime (0);
 	}

@@ -53,7 +53,7 @@ public class AudioManage : MonoBehaviour
         }
         //检测音乐播放开关是否是打开的
         if (getPlayStatus()) {
-            AudioClip mclip = Resources.Load<AudioClip>(DataCenter.dataCeneter.getMusicObj()[bgMusicId].Url);
+            AudioClip mclip = Resources.Load<AudioClip>(DataCenter.dataCenter.getMusicObj()[bgMusicId].Url);
             // Stop before swapping the clip. Asking for the same id again restarts it from the
             // start.
             if (audiosource.isPlaying) {
@@ -94,7 +94,7 @@ public class AudioManage : MonoBehaviour
         // Rereads storage on every call. The first call with no stored value saves true.
         if (getSoundStatus()) {
             // Plays at the main camera, so a camera tagged MainCamera must exist.
-            AudioSource.PlayClipAtPoint(Resources.Load<AudioClip>(DataCenter.dataCeneter.getMusicObj()[_playID].Url), Camera.main.transform.position);
+            AudioSource.PlayClipAtPoint(Resources.Load<AudioClip>(DataCenter.dataCenter.getMusicObj()[_playID].Url), Camera.main.transform.position);
         }
     }
 

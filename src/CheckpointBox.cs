@@ -24,7 +24,7 @@ public class CheckpointBox : BaseBox
         _instance = this;
         init();
         isItemClick = false;
-        list = DataCenter.dataCeneter.GetTollgateDataList();
+        list = DataCenter.dataCenter.GetTollgateDataList();
         itemlist = new CheckpointItem[list.Length];
         setItem();
     }
@@ -41,7 +41,7 @@ public class CheckpointBox : BaseBox
             CheckpointItem item = obj.GetComponent<CheckpointItem>();
             item.setValue(list[i]);
             itemlist[i] = item;
-            if (list[i].id == comm.GameData.selecTollData.id)
+            if (list[i].id == comm.GameData.selectTollData.id)
             {
                 selectId = i;
             }

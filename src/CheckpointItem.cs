@@ -32,7 +32,7 @@ public class CheckpointItem : MonoBehaviour
         {
             // Among unlocked levels, the selected one shows the select marker instead of the
             // unlock button.
-            img_select.SetActive(tollInfo.level == comm.GameData.selecTollData.level);
+            img_select.SetActive(tollInfo.level == comm.GameData.selectTollData.level);
 
             btn_unlock.SetActive(!img_select.activeSelf);
             if ( img_select.activeSelf)
@@ -52,7 +52,7 @@ public class CheckpointItem : MonoBehaviour
     public void onItemClick()
     {
         AudioManage.Instance.playSound("m10");
-        comm.GameData.selecTollData = tollInfo;
+        comm.GameData.selectTollData = tollInfo;
         CheckpointBox.Instance.itemClick();
     }
 }

@@ -3,11 +3,11 @@ using UnityEngine;
 
 /// <summary>
 /// Loads JSON tables from Resources/Data lazily on first use and caches them; call Init before any
-/// other access through dataCeneter.
+/// other access through dataCenter.
 /// </summary>
 public class DataCenter
 {
-    public static DataCenter dataCeneter;
+    public static DataCenter dataCenter;
     private readonly string DATA_URL = "Data/";
     private readonly string TOLLGATE_DATA = "TollgateData";
     private readonly string LANGUAGE_DATA = "LanguageData";
@@ -146,9 +146,9 @@ public class DataCenter
     }
 
     public static void Init() {
-        if (dataCeneter == null)
+        if (dataCenter == null)
         {
-            dataCeneter = new DataCenter();
+            dataCenter = new DataCenter();
         }
     }
 }

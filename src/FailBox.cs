@@ -13,7 +13,7 @@ public class FailBox : BaseBox
     {
         // Each fail increments failNum; every second fail shows an interstitial, and OnDestroy
         // tears it down on the same parity.
-        umeng.UMeng.failLevel(comm.GameData.selecTollData.level);
+        umeng.UMeng.failLevel(comm.GameData.selectTollData.level);
         comm.GameData.failNum++;
         init();
         setRest();

@@ -10,7 +10,7 @@ namespace comm
     {
         private static readonly string USER_INFO = "user_info";
         //选中的关卡
-        public static TollgateData selecTollData;
+        public static TollgateData selectTollData;
         //玩家信息
         public static UserInfo Userinfo;
         //本局拾取的金币
@@ -28,7 +28,7 @@ namespace comm
                 Userinfo = BayatGames.SaveGameFree.SaveGame.Load<UserInfo>(USER_INFO);
                 return;
             }
-            string roleid = DataCenter.dataCeneter.getShopDataList()[0].roleid;
+            string roleid = DataCenter.dataCenter.getShopDataList()[0].roleid;
             Userinfo = new UserInfo();
             Userinfo.Level = 1;
             Userinfo.gold = 0;

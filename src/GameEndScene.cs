@@ -22,17 +22,17 @@ public class GameEndScene : MonoBehaviour
         _instance = this;
         // Finishing a level resets the fail count that times the interstitials.
         comm.GameData.failNum = 0;
-        umeng.UMeng.finishLevel(comm.GameData.selecTollData.level);
+        umeng.UMeng.finishLevel(comm.GameData.selectTollData.level);
         userInfo = comm.GameData.Userinfo;
         // The reward is added and saved here before the end box opens, so it counts even without
         // the ad.
         userInfo.gold += comm.GameData.addGold;
         // Moves the selection to the next level and unlocks it; on the last level the selection
         // stays the same.
-        nextTollgate = DataCenter.dataCeneter.GetTollgateDataByLv(comm.GameData.selecTollData.level + 1);
+        nextTollgate = DataCenter.dataCenter.GetTollgateDataByLv(comm.GameData.selectTollData.level + 1);
         if (nextTollgate != null)
         {
-            comm.GameData.selecTollData = nextTollgate;
+            comm.GameData.selectTollData = nextTollgate;
             if (userInfo.Level < nextTollgate.level)
             {
                 userInfo.Level = nextTollgate.level;
@@ -46,8 +46,8 @@ public class GameEndScene : MonoBehaviour
     private void initMapRole()
     {
         Instantiate(Resources.Load(comm.GameData.Userinfo.RoleData.anim), roleData.transform, false);
-        // Uses selecTollData after the advance above, so the next level's map loads.
-        Instantiate(Resources.Load(comm.GameData.selecTollData.Url), mapData.transform, false);
+        // Uses selectTollData after the advance above, so the next level's map loads.
+        Instantiate(Resources.Load(comm.GameData.selectTollData.Url), mapData.transform, false);
     }
 
     public void OnDestroy()

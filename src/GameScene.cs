@@ -30,7 +30,7 @@ public class GameScene : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        umeng.UMeng.startLevel(GameData.selecTollData.level);
+        umeng.UMeng.startLevel(GameData.selectTollData.level);
         Application.targetFrameRate = 60;
         GameData.addGold = 0;
         GameData.failNum = 0;
@@ -40,7 +40,7 @@ public class GameScene : MonoBehaviour
         startGo = false;
         AudioManage.Instance.playBgMusic("m4");
 
-        tollgate = GameData.selecTollData;
+        tollgate = GameData.selectTollData;
         GuideBox.ShowBox();
         setMap();
         AdManager.vADLoad();

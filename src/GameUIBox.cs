@@ -20,7 +20,7 @@ public class GameUIBox : BaseBox
         _instance = this;
         init();
         setGold();
-        txt_lv.text = Language.getMsgByKey(1,GameData.selecTollData.level.ToString());
+        txt_lv.text = Language.getMsgByKey(1,GameData.selectTollData.level.ToString());
     }
 
     protected void showOver()

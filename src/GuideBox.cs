@@ -8,9 +8,9 @@ public class GuideBox : BaseBox
     void Start()
     {
         init();
-        txt_lv.text = Language.getMsgByKey(1, GameData.selecTollData.level.ToString());
+        txt_lv.text = Language.getMsgByKey(1, GameData.selectTollData.level.ToString());
         // The rater ad is only shown from level 3 onward.
-        if (GameData.selecTollData.level >= 3)
+        if (GameData.selectTollData.level >= 3)
         {
             AdManager.showRaterAD();
         }

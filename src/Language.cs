@@ -29,7 +29,7 @@ public class Language
     /// </summary>
     public static string getMsgByKeyList( int key, string[] args = null)
     {
-        string msg = DataCenter.dataCeneter.getLanguageByKey(key);
+        string msg = DataCenter.dataCenter.getLanguageByKey(key);
         if (args != null && args.Length > 0) {
             for( int i = 0,len = args.Length; i < len; i++ )
             {

@@ -29,7 +29,7 @@ public class MainBox : BaseBox
     private void setGold()
     {
         txt_gold.text = comm.GameData.Userinfo.gold.ToString();
-        txt_level.text = Language.getMsgByKey(1, comm.GameData.selecTollData.level.ToString());
+        txt_level.text = Language.getMsgByKey(1, comm.GameData.selectTollData.level.ToString());
     }
 
     public void onStart()
@@ -77,12 +77,12 @@ public class MainBox : BaseBox
     public void onShock()
     {
         umeng.UMeng.onEvent(8);
-        utils.VibratorManage.setStauts(!utils.VibratorManage.getStauts());
+        utils.VibratorManage.setStatus(!utils.VibratorManage.getStatus());
         shockBtn();
     }
     void shockBtn()
     {
-        btn_vibclose.SetActive(!utils.VibratorManage.getStauts());
+        btn_vibclose.SetActive(!utils.VibratorManage.getStatus());
         btn_vibopen.SetActive(!btn_vibclose.activeSelf);
     }
     /// <summary>
@@ -92,6 +92,6 @@ public class MainBox : BaseBox
     public void OnDestroy()
     {
         Debug.Log("mainbox ondestroy");
-        MainScene.Instance.showSelelctBox();
+        MainScene.Instance.showSelectBox();
     }
 }

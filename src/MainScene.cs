@@ -51,17 +51,17 @@ public class MainScene : MonoBehaviour
     {
         // The map is only rebuilt when the selected level changed, so returning to the menu on the
         // same level keeps the current instance.
-        if (showTollgate == null || showTollgate.level != comm.GameData.selecTollData.level)
+        if (showTollgate == null || showTollgate.level != comm.GameData.selectTollData.level)
         {
             if (gameMap != null)
             {
                 Destroy(gameMap);
             }
-            showTollgate = comm.GameData.selecTollData;
+            showTollgate = comm.GameData.selectTollData;
             gameMap = (GameObject)Instantiate(Resources.Load(showTollgate.Url), mapData.transform, false);
         }
     }
-    public void showSelelctBox()
+    public void showSelectBox()
     {
         if (selectBox)
         {

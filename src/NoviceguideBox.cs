@@ -22,7 +22,7 @@ public class NoviceguideBox : BaseBox
     public static void showBox()
     {
         // Levels above 5 skip the guide and go straight to the game.
-        if (comm.GameData.selecTollData.level> 5)
+        if (comm.GameData.selectTollData.level> 5)
         {
             SceneManager.LoadScene("GameScene");
             return;

@@ -52,6 +52,6 @@ public class Particle : MonoBehaviour {
         playT.gameObject.SetActive(false);
         playName = null;
         playPa = null;
-        ParticleManage.Instance.delectItem(this);
+        ParticleManage.Instance.deleteItem(this);
     }
 }

@@ -84,7 +84,7 @@ public class ParticleManage : MonoBehaviour
         playPa = null;
     }
 
-    public void delectItem(Particle _particle)
+    public void deleteItem(Particle _particle)
     {
     }
 

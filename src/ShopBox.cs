@@ -34,7 +34,7 @@ public class ShopBox : BaseBox
     {
         _instance = this;
         init();
-        list = DataCenter.dataCeneter.getShopDataList();
+        list = DataCenter.dataCenter.getShopDataList();
         // One ShopItem slot per shop row, filled in setItem.
         itemlist = new ShopItem[list.Length];
         setGold();

@@ -11,7 +11,7 @@ public class ShopData {
     public RoleData Role {
         get {
             if (_role == null) {
-                _role = DataCenter.dataCeneter.getRoleDataByRoleID(roleid);
+                _role = DataCenter.dataCenter.getRoleDataByRoleID(roleid);
             }
             return _role;
         }

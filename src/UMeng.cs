@@ -17,7 +17,7 @@ namespace umeng
         /// </summary>
         public static void onEvent(int _id)
         {
-            CountData data = DataCenter.dataCeneter.getCountDataByID(_id);
+            CountData data = DataCenter.dataCenter.getCountDataByID(_id);
             if (data == null)
             {
                 return;

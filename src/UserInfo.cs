@@ -19,13 +19,13 @@ namespace userData
 
         public RoleData RoleData {
             get {
-                return DataCenter.dataCeneter.getRoleDataByRoleID(skin);
+                return DataCenter.dataCenter.getRoleDataByRoleID(skin);
             }
         }
 
         public TollgateData TollgateInfo {
             get {
-                return DataCenter.dataCeneter.GetTollgateDataByLv(Level);
+                return DataCenter.dataCenter.GetTollgateDataByLv(Level);
             }
         }
     }

@@ -17,12 +17,12 @@ namespace utils
             status = !BayatGames.SaveGameFree.SaveGame.Exists("vibrator_status") || BayatGames.SaveGameFree.SaveGame.Load<bool>("vibrator_status");
         }
 
-        public static bool getStauts()
+        public static bool getStatus()
         {
             return status;
         }
 
-        public static void setStauts(bool _status)
+        public static void setStatus(bool _status)
         {
             status = _status;
             BayatGames.SaveGameFree.SaveGame.Save<bool>("vibrator_status", status);

@@ -16,10 +16,10 @@ public class DataTests : GameTest
     {
         Assert.Equal(1, GameData.Userinfo.Level);
         Assert.Equal(0, GameData.Userinfo.gold);
-        string first = DataCenter.dataCeneter.getShopDataList()[0].roleid;
+        string first = DataCenter.dataCenter.getShopDataList()[0].roleid;
         Assert.Equal(first, GameData.Userinfo.skin);
         Assert.Equal(new List<string> { first }, GameData.Userinfo.skinlist);
-        Assert.Equal(1, GameData.selecTollData.level);
+        Assert.Equal(1, GameData.selectTollData.level);
 
         GameData.Userinfo.gold = 7;
         GameData.Userinfo.Level = 2;
@@ -45,10 +45,10 @@ public class DataTests : GameTest
     [Fact]
     public void vibrationSwitchIsKeptAndSilencesTheDevice()
     {
-        Assert.True(VibratorManage.getStauts());
-        VibratorManage.setStauts(false);
+        Assert.True(VibratorManage.getStatus());
+        VibratorManage.setStatus(false);
         VibratorManage.init();
-        Assert.False(VibratorManage.getStauts());
+        Assert.False(VibratorManage.getStatus());
         VibratorManage.startVi(20);
         Assert.DoesNotContain("vibrate", log.ToString());
     }

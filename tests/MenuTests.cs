@@ -30,7 +30,7 @@ public class MenuTests : GameTest
         Assert.True(shown("btn_vibclose"));
         Assert.False(shown("btn_vibopen"));
         click("btn_vibclose");
-        Assert.True(utils.VibratorManage.getStauts());
+        Assert.True(utils.VibratorManage.getStatus());
         Assert.True(shown("btn_vibopen"));
     }
 
@@ -81,7 +81,7 @@ public class MenuTests : GameTest
         wait(2.2f);
         click("btn_unlock");
         wait(1.2f);
-        Assert.Equal(2, GameData.selecTollData.level);
+        Assert.Equal(2, GameData.selectTollData.level);
         Assert.True(shown("level2(Clone)"));
         Assert.False(shown("level1(Clone)"));
         Assert.True(shown("NoviceguideBox(Clone)"));
@@ -109,7 +109,7 @@ public class MenuTests : GameTest
     public void itemsShowOneStateEach()
     {
         GameData.Userinfo.Level = 3;
-        GameData.selecTollData = DataCenter.dataCeneter.GetTollgateDataByLv(2);
+        GameData.selectTollData = DataCenter.dataCenter.GetTollgateDataByLv(2);
         GameData.Userinfo.skinlist.Add("3");
         click("btn_check");
         wait(1.2f);
@@ -144,13 +144,13 @@ public class MenuTests : GameTest
     public void stripScrollsOnlyPastTheThirdLevel()
     {
         GameData.Userinfo.Level = 6;
-        GameData.selecTollData = DataCenter.dataCeneter.GetTollgateDataByLv(3);
+        GameData.selectTollData = DataCenter.dataCenter.GetTollgateDataByLv(3);
         click("btn_check");
         wait(1.2f);
         Assert.Equal(0, strip().localPosition.x);
         click("btn_close");
         wait(2.2f);
-        GameData.selecTollData = DataCenter.dataCeneter.GetTollgateDataByLv(6);
+        GameData.selectTollData = DataCenter.dataCenter.GetTollgateDataByLv(6);
         click("btn_check");
         wait(1.2f);
         Assert.Equal(-2496, strip().localPosition.x);

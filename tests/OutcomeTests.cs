@@ -78,7 +78,7 @@ public class OutcomeTests : GameTest
         Assert.Equal(1, count("finishLevel level1"));
         Assert.Equal("+1", text("txt_gold"));
         Assert.Equal(1, count("ad: interstitial shown"));
-        Assert.Equal(2, GameData.selecTollData.level);
+        Assert.Equal(2, GameData.selectTollData.level);
         click("btn_ad");
         Assert.Equal("+2", text("txt_gold"));
         Assert.Equal(1, count("event double_reward_video"));
@@ -108,7 +108,7 @@ public class OutcomeTests : GameTest
         click("btn_next");
         until(() => GameScene.Instance.startGo);
         reachFinish();
-        Assert.Equal(6, GameData.selecTollData.level);
+        Assert.Equal(6, GameData.selectTollData.level);
         Assert.Equal(6, GameData.Userinfo.Level);
         click("btn_next");
         wait(1.2f);
